@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class FlightControlGolden : MonoBehaviour
+{
+    public static FlightControlGolden instance;
+
+    [Header("Set flight paths:")]
+    public FlightPath[] Flights;
+
+    [Header("Set GET READY gameobject:")]
+    public GameObject getReady;
+
+    [Header("Set Golden Raven gameobject:")]
+    public GameObject goldenRaven;
+
+    private int goldenCounter;
+
+    [Space]
+    public float invokeStartBlue = 3f;
+    public float invokeStartRed = 3f;
+    public float invokeRepeatBlue = 1.85f;
+    public float invokeRepeatRed = 2f;
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        InvokeRepeating("SpawnBlueRaven", invokeStartBlue, invokeRepeatBlue);
+        InvokeRepeating("SpawnRedRaven", invokeStartRed, invokeRepeatRed);
+
+        Invoke("GetReady", 3f);
+    }
+
+    void SpawnBlueRaven()
+    {
+        goldenCounter ++;
+
+        if(goldenCounter == 12)
+        {
+            if(goldenRaven != null)
+            {
+                Instantiate(goldenRaven);
+            }
+        }
+        else
+        {
+            GameObject spawnedBlue = PoolRavenBlue.current.GetPooledObject();
+            spawnedBlue.SetActive(true);
+        }
+        
+    }
+
+    void SpawnRedRaven()
+    {
+        GameObject spawnedRed = PoolRavenRed.current.GetPooledObject();
+        spawnedRed.SetActive(true);
+    }
+
+    void GetReady()
+    {
+        getReady.SetActive(false);
+    }
+}
