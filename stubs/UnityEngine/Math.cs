@@ -24,8 +24,6 @@ namespace UnityEngine
                 return target;
             return current + to * (maxDistanceDelta / dist);
         }
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
