@@ -32,8 +32,6 @@ public class ChallengeTests : GameTest
         Engine.Step();
     }
 
-    static GameObject Smoke() => Active<Animator>(a => a.name == "Smoke").Single();
-
     static GameObject GoldenRaven(bool golden)
     {
         var root = Scenes.Obj("Raven");

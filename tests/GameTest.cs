@@ -31,6 +31,9 @@ public abstract class GameTest
         return Object.FindObjectsOfType<T>().Where(which ?? (c => true)).Select(c => c.gameObject).ToArray();
     }
 
+    // the one smoke showing
+    protected static GameObject Smoke() => Active<Animator>(a => a.name == "Smoke").Single();
+
     protected static GameObject Arrow()
     {
         var arrow = PoolScriptSingle.current.GetPooledObject();

@@ -226,7 +226,7 @@ public class MainGameTests : GameTest
         Assert.False(arrow.activeSelf);
         Assert.Equal("1", ScoreHandler.instance.scoreText.text);
         Assert.Contains(Animator.StringToHash("ScoreTrigger"), ScoreHandler.instance.GetComponent<Animator>().triggers);
-        var smoke = Active<Animator>(a => a.name == "Smoke").Single();
+        var smoke = Smoke();
         Assert.Equal(blue.transform.position, smoke.transform.position);
 
         // the smoke goes when its animation state ends
@@ -245,12 +245,12 @@ public class MainGameTests : GameTest
             arrow.transform.position = new Vector3(0.2f, 0.1f, 0f);
             Program.Hit(body, arrow);
             Assert.True(green.activeSelf);
-            Assert.Equal(arrow.transform.position, Active<Animator>(a => a.name == "Smoke").Single().transform.position);
-            Active<Animator>(a => a.name == "Smoke").Single().GetComponent<Animator>().ExitState();
+            Assert.Equal(arrow.transform.position, Smoke().transform.position);
+            Smoke().GetComponent<Animator>().ExitState();
             Program.Hit(body, Arrow());
             Assert.False(green.activeSelf);
             Assert.Equal((round + 2).ToString(), ScoreHandler.instance.scoreText.text);
-            Active<Animator>(a => a.name == "Smoke").Single().GetComponent<Animator>().ExitState();
+            Smoke().GetComponent<Animator>().ExitState();
             Assert.Same(green, PoolRavenGreen.current.GetPooledObject());
         }
     }

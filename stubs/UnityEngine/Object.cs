@@ -23,10 +23,8 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (var go in Engine.world)
-                if (go.activeInHierarchy && go.GetComponent<T>() is T found)
-                    return found;
-            return null;
+            var found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
         }
 
         // host: every object of that type in the scene
