@@ -23,7 +23,7 @@ public class ChallengeTests : GameTest
     {
         var raven = PoolRavenBlue.current.GetPooledObject();
         raven.SetActive(true);
-        Program.Hit(Active<RavenVisibilityChallenges>(v => v.transform.parent == raven.transform)[0], Arrow());
+        Program.Hit(Body<RavenVisibilityChallenges>(raven), Arrow());
     }
 
     static void Move(Component body, float x)
@@ -58,9 +58,7 @@ public class ChallengeTests : GameTest
         // (playing, highest unlocked) -> highest unlocked after the win, and whether it was saved
         foreach (var (playing, playable, unlocked, saved) in new[] { (28, 28, 30, true), (3, 5, 5, false) })
         {
-            Engine.Reset();
-            Application.persistentDataPath = Directory.CreateTempSubdirectory("save-").FullName;
-            Scenes.Register();
+            NewWorld();
             Challenge(3, playing, playable, 1);
             Kill();
             Assert.True(PanelController.instance.successPanel.activeSelf);

@@ -16,6 +16,11 @@ public abstract class GameTest
 {
     protected GameTest()
     {
+        NewWorld();
+    }
+
+    protected static void NewWorld()
+    {
         Engine.Reset();
         Screen.width = 1080;
         Screen.height = 1920;
@@ -29,6 +34,12 @@ public abstract class GameTest
     protected static GameObject[] Active<T>(Func<T, bool> which = null) where T : Component
     {
         return Object.FindObjectsOfType<T>().Where(which ?? (c => true)).Select(c => c.gameObject).ToArray();
+    }
+
+    // the body of a raven from a pool, by its visibility script T
+    protected static GameObject Body<T>(GameObject raven) where T : Component
+    {
+        return Active<T>(v => v.transform.parent == raven.transform)[0];
     }
 
     // the one smoke showing

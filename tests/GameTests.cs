@@ -113,12 +113,6 @@ public class GameTests : GameTest
 
 public class MainGameTests : GameTest
 {
-    // the first challenge's scene: the main game's parts with time running from the start
-    static void Play()
-    {
-        Challenge(3, 1, 1, 25);
-    }
-
     [Fact]
     public void RavensComeOutOfTheirPoolsOnTheirPaths()
     {
@@ -159,7 +153,8 @@ public class MainGameTests : GameTest
     [Fact]
     public void ReleasingUnderTheTowerFiresAnArrow()
     {
-        Play();
+        // the first challenge's scene: the main game's parts with time running from the start
+        Challenge(3, 1, 1, 25);
         var shooter = Object.FindObjectOfType<Fire>();
         var marker = shooter.pointArrowPrefab;
         var sound = shooter.GetComponent<AudioSource>();
@@ -216,7 +211,7 @@ public class MainGameTests : GameTest
         var blue = PoolRavenBlue.current.GetPooledObject();
         blue.SetActive(true);
         blue.transform.position = new Vector3(0.1f, 0.5f, 0f);
-        var body = Active<RavenVisibility>(v => v.transform.parent == blue.transform)[0];
+        var body = Body<RavenVisibility>(blue);
 
         body.SendMessage("OnCollisionEnter2D", new Collision2D(Scenes.Obj("Not an arrow")));
         Assert.True(blue.activeSelf);
@@ -240,7 +235,7 @@ public class MainGameTests : GameTest
             green.SetActive(true);
             green.transform.position = new Vector3(0f, 0.8f, 0f);
             Engine.Step();
-            body = Active<RavenVisibility>(v => v.transform.parent == green.transform)[0];
+            body = Body<RavenVisibility>(green);
             arrow = Arrow();
             arrow.transform.position = new Vector3(0.2f, 0.1f, 0f);
             Program.Hit(body, arrow);
@@ -299,7 +294,7 @@ public class MainGameTests : GameTest
         ScoreHandler.instance.scoreCounter = 998;
         var raven = PoolRavenRed.current.GetPooledObject();
         raven.SetActive(true);
-        Program.Hit(Active<RavenVisibility>(v => v.transform.parent == raven.transform)[0], Arrow());
+        Program.Hit(Body<RavenVisibility>(raven), Arrow());
         Assert.Equal("999", ScoreHandler.instance.scoreText.text);
         var end = ShitEnd.instance;
         Assert.Equal(1f, fade.sky.color.a);
