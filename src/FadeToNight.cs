@@ -111,6 +111,7 @@ public class FadeToNight : MonoBehaviour
     
     public void SetToDay()
     {
+        spriteColor.a = 1f;
         bush.color = spriteColor;
         scoreboard.color = spriteColor;
         sky.color = spriteColor;

@@ -74,9 +74,9 @@ public class Flappy : MonoBehaviour
             rb2d.velocity = Vector2.zero;
             anim.SetTrigger(RappyDeadHash);
             
-            Invoke("InternalGameOver", 1f);
             if (!hitPlayed)
             {
+                Invoke("InternalGameOver", 1f);
                 audHit.Play();
                 hitPlayed = true;
             }
@@ -89,9 +89,9 @@ public class Flappy : MonoBehaviour
         {
             isDead = true;
             anim.SetTrigger(RappyDeadHash);
-            Invoke("InternalGameOver", 1f);
             if (!hitPlayed)
             {
+                Invoke("InternalGameOver", 1f);
                 audHit.Play();
                 hitPlayed = true;
             }

@@ -59,8 +59,8 @@ public class RavenFlight : MonoBehaviour
         var distanceSquared = (transform.position - selectedFlight.pathSequence[currentPoint].position).sqrMagnitude;
 
         // Comparing squared lengths avoids a square root. With approach 0.2, a waypoint counts as
-        // reached within 0.2 units (0.04 squared).
-        if (distanceSquared < approach * approach)
+        // reached within 0.2 units (0.04 squared). The raven stays at the last one.
+        if (distanceSquared < approach * approach && currentPoint < selectedFlight.pathSequence.Length - 1)
         {
             currentPoint++;
         }

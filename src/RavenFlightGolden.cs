@@ -53,8 +53,8 @@ public class RavenFlightGolden : MonoBehaviour
 
         var distanceSquared = (transform.position - selectedFlight.pathSequence[currentPoint].position).sqrMagnitude;
 
-        // The next waypoint becomes the target within 0.2 units (0.04 squared).
-        if (distanceSquared < approach * approach)
+        // The next waypoint becomes the target within 0.2 units (0.04 squared), up to the last one.
+        if (distanceSquared < approach * approach && currentPoint < selectedFlight.pathSequence.Length - 1)
         {
             currentPoint++;            
         }

@@ -33,7 +33,7 @@ public class RavenFlightLucky : MonoBehaviour
 
         var distanceSquared = (transform.position - selectedFlight.pathSequence[currentPoint].position).sqrMagnitude;
 
-        if (distanceSquared < approach * approach)
+        if (distanceSquared < approach * approach && currentPoint < selectedFlight.pathSequence.Length - 1)
         {
             currentPoint++;
         }

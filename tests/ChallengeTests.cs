@@ -237,6 +237,11 @@ public class ChallengeTests : GameTest
         Assert.Equal(11, Active<RavenVisibilityGolden>().Length - 1);
         var golden = Active<RavenVisibilityGolden>(v => v.isGolden)[0];
         Assert.Equal(FlightControlGolden.instance.Flights[4].pathSequence[0].position, golden.transform.position);
+        // in a wider view its path ends in sight, and it stays at the last point
+        Object.FindObjectOfType<Camera>().orthographicSize = 2f;
+        golden.transform.parent.GetComponent<RavenFlightGolden>().ravenSpeed = 100f;
+        Engine.Step(3);
+        Assert.Equal(FlightControlGolden.instance.Flights[4].pathSequence[^1].position, golden.transform.position);
 
         var raven = Active<RavenVisibilityGolden>(v => !v.isGolden)[0];
         Program.Hit(raven, Arrow());
@@ -282,6 +287,10 @@ public class ChallengeTests : GameTest
         Assert.Contains(Active<RavenFlightLucky>().Single().transform.position, paths);
         Engine.Run(0.5f);
         Assert.Single(Active<RavenFlightLucky>());
+        // in a wider view it ends its path in sight and stays there
+        Object.FindObjectOfType<Camera>().orthographicSize = 2f;
+        Engine.Run(1.5f);
+        Assert.Contains(Active<RavenFlightLucky>().Single().transform.position, FlightControlLucky.instance.Flights.Select(f => f.pathSequence[^1].position));
     }
 
     [Fact]
@@ -395,8 +404,8 @@ public class ChallengeTests : GameTest
         Assert.False(PanelController.instance.gameOverPanel.activeSelf);
         Engine.Run(0.2f);
         Assert.True(PanelController.instance.gameOverPanel.activeSelf);
-        // both the pipe and the ground ended the game
-        Assert.Equal(2, Advertisement.shown);
+        // the pipe and then the ground end the game once
+        Assert.Equal(1, Advertisement.shown);
 
         // 999
         ScoreHandlerFlappy.instance.scoreCounter = 998;

@@ -148,6 +148,12 @@ public class MainGameTests : GameTest
         FadeToNight.instance.spriteColor = new Color(0.2f, 0.3f, 0.4f, 0.5f);
         Engine.Step();
         Assert.Equal(FadeToNight.instance.spriteColor, blue.GetComponent<RavenFlight>().spriteRenderer.color);
+
+        // in a wider view the paths end in sight: a raven that reaches its last point stays there
+        Object.FindObjectOfType<Camera>().orthographicSize = 2f;
+        blue.GetComponent<RavenFlight>().ravenSpeed = 100f;
+        Engine.Step(5);
+        Assert.Contains(blue.transform.position, new[] { control.Flights[0], control.Flights[1] }.Select(f => f.pathSequence[^1].position));
     }
 
     [Fact]
@@ -270,6 +276,11 @@ public class MainGameTests : GameTest
             foreach (var sprite in sprites)
                 Assert.InRange(sprite.color.a, alpha[i] - 0.1f, alpha[i] + 0.1f);
         }
+
+        // set to day at night, from 12 s
+        Engine.Run(13f - Time.time);
+        fade.SetToDay();
+        Assert.All(sprites, sprite => Assert.Equal(1f, sprite.color.a));
     }
 
     [Fact]
