@@ -9,7 +9,7 @@ using TMPro;
 /// </summary>
 public class ChallengeSelector : MonoBehaviour
 {
-    #region Varibables
+    #region Variables
     public static ChallengeSelector instance;
     public int playableChallenge;
     public Color enabledColorReference;
