@@ -64,10 +64,10 @@ public class Fire : MonoBehaviour
         // The arguments are (x, y), not (y, x), so the angle is measured from the vertical. A
         // finger straight below the shooter gives 0 degrees; one below and to the right gives a
         // negative angle.
-        float atan2 = Mathf.Rad2Deg * (Mathf.Atan2(diffX, diffY)); // atan2
+        float angle = Mathf.Rad2Deg * Mathf.Atan2(diffX, diffY);
 
         // get rotation
-        transform.rotation = Quaternion.Euler(0f, 0f, -atan2);
+        transform.rotation = Quaternion.Euler(0f, 0f, -angle);
 
         // activate prefab
         pointArrowPrefab.SetActive(true);

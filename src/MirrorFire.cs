@@ -62,10 +62,10 @@ public class MirrorFire : MonoBehaviour
         diffY = transform.position.y - fingerPos.y;
         // Atan2(dx, dy) measures from the vertical: a finger straight below gives 0 degrees, and
         // one to the lower right gives a negative angle.
-        float atan2 = Mathf.Rad2Deg * (Mathf.Atan2(diffX, diffY)); // atan2
+        float angle = Mathf.Rad2Deg * Mathf.Atan2(diffX, diffY);
 
         // get rotation
-        transform.rotation = Quaternion.Euler(0f, 0f, atan2);
+        transform.rotation = Quaternion.Euler(0f, 0f, angle);
 
         // activate prefab
         pointArrowPrefab.SetActive(true);
