@@ -54,16 +54,16 @@ public class PoolTube : MonoBehaviour
                 // Reset before the pool check, so with every pipe busy and no expansion, that
                 // spawn is skipped, not retried next frame.
                 timeSinceLastSpawn = 0f;
-                // Integer Random.Range excludes its upper bound, so 0..6 covers all seven heights.
-                float yPosition = yPositions[Random.Range(0, 7)];
-                var Pipe = GetPooledObject();
-                if (Pipe == null)
+                // Integer Random.Range excludes its upper bound, so every height can come out.
+                float yPosition = yPositions[Random.Range(0, yPositions.Count)];
+                var pipe = GetPooledObject();
+                if (pipe == null)
                 {
                     return;
                 }
-                Pipe.SetActive(true);
-                Pipe.transform.position = new Vector2(xPosition, yPosition);
-                Pipe.transform.rotation = Quaternion.identity;
+                pipe.SetActive(true);
+                pipe.transform.position = new Vector2(xPosition, yPosition);
+                pipe.transform.rotation = Quaternion.identity;
             }
         }
     }
