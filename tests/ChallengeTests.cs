@@ -7,7 +7,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Challenge and flappy jobs of ../shared/JOBS.md.
+/// The challenges and the flappy mode.
 /// </summary>
 public class ChallengeTests : GameTest
 {

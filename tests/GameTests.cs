@@ -6,7 +6,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Menu and main game jobs of ../shared/JOBS.md.
+/// The menu and the main game.
 /// </summary>
 public class GameTests : GameTest
 {
